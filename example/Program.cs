@@ -25,9 +25,13 @@ static class Program
             var key = line.Substring(0, line.IndexOf('=')).Trim();
             var value = line.Substring(line.IndexOf('=') + 1).Trim();
             if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
+            {
                 d[key] = number;
+            }
             else
+            {
                 s[key] = value;
+            }
         }
         draw(s, d, new List<ulong>());
 
@@ -35,9 +39,13 @@ static class Program
         {
             Console.WriteLine($"object {item.Key}: {item.Value.Kind}, colour {item.Value.Color}");
             foreach (var section in item.Value.Sections)
+            {
                 Console.WriteLine("  section: " + string.Join(" ", section.Select(p => FormattableString.Invariant($"({p.X:0.###}, {p.Y:0.###}, {p.Z:0.###})"))));
+            }
             foreach (var (key, value) in item.Value.XData)
+            {
                 Console.WriteLine($"  {key} = {value}");
+            }
         }
     }
 }

@@ -34,7 +34,12 @@ namespace Mrx.Plugin
         {
             var pts = new Point[count];
             fixed (Point* p = &first)
-                for (int i = 0; i < count; i++) pts[i] = p[i];
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    pts[i] = p[i];
+                }
+            }
             var o = new DrawingObject { Kind = closed ? "closed pline" : "pline" };
             o.Sections.Add(pts);
             return Add(o);
@@ -43,24 +48,39 @@ namespace Mrx.Plugin
         public static void ObjectTransform_Z(ulong id, double angle)
         {
             foreach (var pts in Objects[id].Sections)
+            {
                 for (int i = 0; i < pts.Length; i++)
+                {
                     pts[i] = new Point(pts[i].X * Math.Cos(angle) - pts[i].Y * Math.Sin(angle),
                         pts[i].X * Math.Sin(angle) + pts[i].Y * Math.Cos(angle), pts[i].Z);
+                }
+            }
         }
 
         public static void ObjectMove(ulong id, Point from, Point to)
         {
             foreach (var pts in Objects[id].Sections)
+            {
                 for (int i = 0; i < pts.Length; i++)
+                {
                     pts[i] = new Point(pts[i].X + to.X - from.X, pts[i].Y + to.Y - from.Y, pts[i].Z + to.Z - from.Z);
+                }
+            }
         }
 
         public static unsafe ulong LoftSolid(ref ulong first, int count)
         {
             var solid = new DrawingObject { Kind = "solid" };
             fixed (ulong* ids = &first)
+            {
                 for (int i = 0; i < count; i++)
-                    foreach (var pts in Objects[ids[i]].Sections) solid.Sections.Add((Point[])pts.Clone());
+                {
+                    foreach (var pts in Objects[ids[i]].Sections)
+                    {
+                        solid.Sections.Add((Point[])pts.Clone());
+                    }
+                }
+            }
             return Add(solid);
         }
 
