@@ -67,15 +67,7 @@ namespace DrawMethod_Z_PZ
                 // Section bearing is the north bearing plus the skew from perpendicular; with 右偏角
                 // = 90 it equals the end bearing.
                 var beipianjiao_0_w = beipianjiao_0 + x0 - Math.PI / 2;
-                if (x_1 - x_0 > 0)
-                {
-                    beipianjiao_0_w = beipianjiao_0_w - Math.PI;
-                }
                 var beipianjiao_2_w = beipianjiao_2 + x0 - Math.PI / 2;
-                if (x_2 - x_1 > 0)
-                {
-                    beipianjiao_2_w = beipianjiao_2_w - Math.PI;
-                }
 
                 // A closed four-point trapezoid in the local XZ plane, depth h stretched by
                 // 1/cos(slope), then rotated about Z and moved onto the survey point.
@@ -95,9 +87,9 @@ namespace DrawMethod_Z_PZ
                     new Point(-w11 / Math.Sin(x0), 0, -(w11 - w1) / Math.Sin(x0) * Math.Tan(jiaguai_1))
                 };
                 var lr1 = CCreateObject.CreatePline(ref pts1[0], pts1.Length, true);
-                // The middle section uses the mean of the two end bearings so the loft turns
-                // evenly between them.
-                CCreateObject.ObjectTransform_Z(lr1, (beipianjiao_0_w + beipianjiao_2_w) * 0.5);
+                // The middle section uses its own north bearing, skewed and turned by π the same
+                // way as the ends when X increases toward point 2.
+                CCreateObject.ObjectTransform_Z(lr1, beipianjiao_1 + x0 - Math.PI / 2 - (x_2 - x_1 > 0 ? Math.PI : 0));
                 CCreateObject.ObjectMove(lr1, new Point(), new Point(x_1, y_1, z_1));
                 Point[] pts2 = {
                     new Point((-w12 - w22) / Math.Sin(x0), 0, -(w12 + w22 - w2) / Math.Sin(x0) * Math.Tan(jiaguai_2)),
