@@ -25,7 +25,7 @@ namespace DrawMethod_Z_PZ
                 double h = d["H"];
                 // The slope P is scaled by the cosine of the skew from perpendicular, then treated
                 // as degrees; with 右偏角 = 90 the factor is 1, so P_0 = 10 gives 10° in radians.
-                var jiaguai_0 = d["P_0"] * Math.Cos(youpianjiao - Math.PI / 2) * Math.PI / 180;
+                var slope_0 = d["P_0"] * Math.Cos(youpianjiao - Math.PI / 2) * Math.PI / 180;
                 var y_0 = d["Y_0"];
                 var x_0 = d["X_0"];
                 var z_0 = d["Z_0"];
@@ -35,7 +35,7 @@ namespace DrawMethod_Z_PZ
                 var w10 = d["W1_0"];
                 var w20 = d["W2_0"];
 
-                var jiaguai_1 = d["P_1"] * Math.Cos(youpianjiao - Math.PI / 2) * Math.PI / 180;
+                var slope_1 = d["P_1"] * Math.Cos(youpianjiao - Math.PI / 2) * Math.PI / 180;
                 var y_1 = d["Y_1"];
                 var x_1 = d["X_1"];
                 var z_1 = d["Z_1"];
@@ -45,7 +45,7 @@ namespace DrawMethod_Z_PZ
                 var w11 = d["W1_1"];
                 var w21 = d["W2_1"];
 
-                var jiaguai_2 = d["P_2"] * Math.Cos(youpianjiao - Math.PI / 2) * Math.PI / 180;
+                var slope_2 = d["P_2"] * Math.Cos(youpianjiao - Math.PI / 2) * Math.PI / 180;
                 var y_2 = d["Y_2"];
                 var x_2 = d["X_2"];
                 var z_2 = d["Z_2"];
@@ -72,19 +72,19 @@ namespace DrawMethod_Z_PZ
                 // A closed four-point trapezoid in the local XZ plane, depth h stretched by
                 // 1/cos(slope), then rotated about Z and moved onto the survey point.
                 Point[] pts0 = {
-                    new Point((-w10 - w20) / Math.Sin(youpianjiao), 0, -(w10 + w20 - w0) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_0)),
-                    new Point((-w10 - w20) / Math.Sin(youpianjiao), 0, -h / Math.Cos(jiaguai_0) - (w10 + w20 - w0) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_0)),
-                    new Point(-w10 / Math.Sin(youpianjiao), 0, -h / Math.Cos(jiaguai_0) - (w10 - w0) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_0)),
-                    new Point(-w10 / Math.Sin(youpianjiao), 0, -(w10 - w0) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_0))
+                    new Point((-w10 - w20) / Math.Sin(youpianjiao), 0, -(w10 + w20 - w0) / Math.Sin(youpianjiao) * Math.Tan(slope_0)),
+                    new Point((-w10 - w20) / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_0) - (w10 + w20 - w0) / Math.Sin(youpianjiao) * Math.Tan(slope_0)),
+                    new Point(-w10 / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_0) - (w10 - w0) / Math.Sin(youpianjiao) * Math.Tan(slope_0)),
+                    new Point(-w10 / Math.Sin(youpianjiao), 0, -(w10 - w0) / Math.Sin(youpianjiao) * Math.Tan(slope_0))
                 };
                 var lr0 = CCreateObject.CreatePline(ref pts0[0], pts0.Length, true);
                 CCreateObject.ObjectTransform_Z(lr0, beipianjiao_0_w);
                 CCreateObject.ObjectMove(lr0, new Point(), new Point(x_0, y_0, z_0));
                 Point[] pts1 = {
-                    new Point((-w11 - w21) / Math.Sin(youpianjiao), 0, -(w11 + w21 - w1) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_1)),
-                    new Point((-w11 - w21) / Math.Sin(youpianjiao), 0, -h / Math.Cos(jiaguai_1) - (w11 + w21 - w1) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_1)),
-                    new Point(-w11 / Math.Sin(youpianjiao), 0, -h / Math.Cos(jiaguai_1) - (w11 - w1) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_1)),
-                    new Point(-w11 / Math.Sin(youpianjiao), 0, -(w11 - w1) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_1))
+                    new Point((-w11 - w21) / Math.Sin(youpianjiao), 0, -(w11 + w21 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1)),
+                    new Point((-w11 - w21) / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_1) - (w11 + w21 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1)),
+                    new Point(-w11 / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_1) - (w11 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1)),
+                    new Point(-w11 / Math.Sin(youpianjiao), 0, -(w11 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1))
                 };
                 var lr1 = CCreateObject.CreatePline(ref pts1[0], pts1.Length, true);
                 // The middle section uses its own north bearing, skewed and turned by π the same
@@ -92,10 +92,10 @@ namespace DrawMethod_Z_PZ
                 CCreateObject.ObjectTransform_Z(lr1, beipianjiao_1 + youpianjiao - Math.PI / 2 - (x_2 - x_1 > 0 ? Math.PI : 0));
                 CCreateObject.ObjectMove(lr1, new Point(), new Point(x_1, y_1, z_1));
                 Point[] pts2 = {
-                    new Point((-w12 - w22) / Math.Sin(youpianjiao), 0, -(w12 + w22 - w2) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_2)),
-                    new Point((-w12 - w22) / Math.Sin(youpianjiao), 0, -h / Math.Cos(jiaguai_2) - (w12 + w22 - w2) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_2)),
-                    new Point(-w12 / Math.Sin(youpianjiao), 0, -h / Math.Cos(jiaguai_2) - (w12 - w2) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_2)),
-                    new Point(-w12 / Math.Sin(youpianjiao), 0, -(w12 - w2) / Math.Sin(youpianjiao) * Math.Tan(jiaguai_2))
+                    new Point((-w12 - w22) / Math.Sin(youpianjiao), 0, -(w12 + w22 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2)),
+                    new Point((-w12 - w22) / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_2) - (w12 + w22 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2)),
+                    new Point(-w12 / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_2) - (w12 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2)),
+                    new Point(-w12 / Math.Sin(youpianjiao), 0, -(w12 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2))
                 };
                 var lr2 = CCreateObject.CreatePline(ref pts2[0], pts2.Length, true);
                 CCreateObject.ObjectTransform_Z(lr2, beipianjiao_2_w);
