@@ -77,39 +77,39 @@ namespace DrawMethod_Z_PZ
                     new Point(-w10 / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_0) - (w10 - w0) / Math.Sin(youpianjiao) * Math.Tan(slope_0)),
                     new Point(-w10 / Math.Sin(youpianjiao), 0, -(w10 - w0) / Math.Sin(youpianjiao) * Math.Tan(slope_0))
                 };
-                var lr0 = CCreateObject.CreatePline(ref pts0[0], pts0.Length, true);
-                CCreateObject.ObjectTransform_Z(lr0, beipianjiao_0_w);
-                CCreateObject.ObjectMove(lr0, new Point(), new Point(x_0, y_0, z_0));
+                var pline0 = CCreateObject.CreatePline(ref pts0[0], pts0.Length, true);
+                CCreateObject.ObjectTransform_Z(pline0, beipianjiao_0_w);
+                CCreateObject.ObjectMove(pline0, new Point(), new Point(x_0, y_0, z_0));
                 Point[] pts1 = {
                     new Point((-w11 - w21) / Math.Sin(youpianjiao), 0, -(w11 + w21 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1)),
                     new Point((-w11 - w21) / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_1) - (w11 + w21 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1)),
                     new Point(-w11 / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_1) - (w11 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1)),
                     new Point(-w11 / Math.Sin(youpianjiao), 0, -(w11 - w1) / Math.Sin(youpianjiao) * Math.Tan(slope_1))
                 };
-                var lr1 = CCreateObject.CreatePline(ref pts1[0], pts1.Length, true);
+                var pline1 = CCreateObject.CreatePline(ref pts1[0], pts1.Length, true);
                 // The middle section uses its own north bearing, skewed and turned by π the same
                 // way as the ends when X increases toward point 2.
-                CCreateObject.ObjectTransform_Z(lr1, beipianjiao_1 + youpianjiao - Math.PI / 2 - (x_2 - x_1 > 0 ? Math.PI : 0));
-                CCreateObject.ObjectMove(lr1, new Point(), new Point(x_1, y_1, z_1));
+                CCreateObject.ObjectTransform_Z(pline1, beipianjiao_1 + youpianjiao - Math.PI / 2 - (x_2 - x_1 > 0 ? Math.PI : 0));
+                CCreateObject.ObjectMove(pline1, new Point(), new Point(x_1, y_1, z_1));
                 Point[] pts2 = {
                     new Point((-w12 - w22) / Math.Sin(youpianjiao), 0, -(w12 + w22 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2)),
                     new Point((-w12 - w22) / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_2) - (w12 + w22 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2)),
                     new Point(-w12 / Math.Sin(youpianjiao), 0, -h / Math.Cos(slope_2) - (w12 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2)),
                     new Point(-w12 / Math.Sin(youpianjiao), 0, -(w12 - w2) / Math.Sin(youpianjiao) * Math.Tan(slope_2))
                 };
-                var lr2 = CCreateObject.CreatePline(ref pts2[0], pts2.Length, true);
-                CCreateObject.ObjectTransform_Z(lr2, beipianjiao_2_w);
-                CCreateObject.ObjectMove(lr2, new Point(), new Point(x_2, y_2, z_2));
+                var pline2 = CCreateObject.CreatePline(ref pts2[0], pts2.Length, true);
+                CCreateObject.ObjectTransform_Z(pline2, beipianjiao_2_w);
+                CCreateObject.ObjectMove(pline2, new Point(), new Point(x_2, y_2, z_2));
 
 
 
                 // Sections are lofted in path order 0, 1, 2; the temporary polylines are deleted
                 // afterwards, leaving only the solid.
-                ulong[] lrs = { lr0, lr1, lr2 };
-                var solid = CCreateObject.LoftSolid(ref lrs[0], lrs.Length);
-                foreach (var lr in lrs)
+                ulong[] plines = { pline0, pline1, pline2 };
+                var solid = CCreateObject.LoftSolid(ref plines[0], plines.Length);
+                foreach (var pline in plines)
                 {
-                    CCreateObject.ObjectDelete(lr);
+                    CCreateObject.ObjectDelete(pline);
                 }
 
                 foreach (var item in s)
